@@ -296,9 +296,10 @@ namespace RGBC555
 
         private void Window_ContentRendered(object sender, EventArgs e)
         {
-            // Fills R, G and B with the device's current value once the window has rendered; if
-            // the read fails, only Message is set.
-            LoadWhite();
+            // Fills R, G and B with the device's current value once the window has rendered and
+            // puts the marker on it; if the read fails, only Message is set.
+            if (LoadWhite())
+                SetMarker();
         }
     }
 }
