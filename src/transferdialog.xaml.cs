@@ -506,7 +506,11 @@ namespace RGBC555
                         }
                     }
                 }
-                catch { _result = false; }
+                catch
+                {
+                    _result = false;
+                    e.Result = "Die Konfiguration konnte nicht übertragen werden.";
+                }
                 finally { _device.Disconnect(); }
                 if (_result)
                     e.Result = "Die Konfiguration wurde erfolgreich geschrieben.\r\n" + writtenSequences;

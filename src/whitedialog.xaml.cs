@@ -165,7 +165,11 @@ namespace RGBC555
                         Message = "Der aktuelle Weißabgleichwert konnte nicht gelesen werden.";
                     }
                 }
-                catch (Exception ex) { Console.WriteLine(ex.Message); }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                    Message = "Der aktuelle Weißabgleichwert konnte nicht gelesen werden.";
+                }
                 finally { device.Disconnect(); }
             }
             else
