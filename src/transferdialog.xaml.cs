@@ -204,25 +204,24 @@ namespace RGBC555
                     _numberOfSequences++;
                     int _firstFlashPage = _totalFlashPages;
                     _totalFlashPages += _sequence.GetNumberOfFlashPages();
-                    // This holds the image count, not a page index; the reader turns it back into
-                    // a page count.
-                    int _lastFlashPage = _sequence.CubeImages.Count;
+                    // The reader turns the image count back into a page count.
+                    int _numberOfImages = _sequence.CubeImages.Count;
                     // Seconds are weighted by 100, so the interval is counted in 10 ms steps. For
                     // example, 2 s and 50 gives 250. Values below 4 are raised to 4.
                     int _interval = _sequence.IntervallMilliseconds + (_sequence.IntervallSeconds * 100);
                     if (_interval < 0x04)
                         _interval = 0x04;
                     byte _repetition = (byte)_sequence.Repetition;
-                    byte _eventAfterSequencen = (byte)_sequence.EventAfterSequenceEnd;
+                    byte _eventAfterSequenceEnd = (byte)_sequence.EventAfterSequenceEnd;
                     // Example: first page 300 gives the bytes 0x01 0x2C.
-                    _returnBytes.Add((byte)((int)(_firstFlashPage / 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)(_firstFlashPage % 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)(_lastFlashPage / 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)(_lastFlashPage % 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)(_interval / 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)(_interval % 0x100) & 0xFF));
-                    _returnBytes.Add((byte)((int)_repetition & 0xFF));
-                    _returnBytes.Add((byte)((int)_eventAfterSequencen & 0xFF));
+                    _returnBytes.Add((byte)((_firstFlashPage / 0x100) & 0xFF));
+                    _returnBytes.Add((byte)((_firstFlashPage % 0x100) & 0xFF));
+                    _returnBytes.Add((byte)((_numberOfImages / 0x100) & 0xFF));
+                    _returnBytes.Add((byte)((_numberOfImages % 0x100) & 0xFF));
+                    _returnBytes.Add((byte)((_interval / 0x100) & 0xFF));
+                    _returnBytes.Add((byte)((_interval % 0x100) & 0xFF));
+                    _returnBytes.Add(_repetition);
+                    _returnBytes.Add(_eventAfterSequenceEnd);
                 }
                 else if (_sequence.IsActive)
                 {
@@ -256,10 +255,9 @@ namespace RGBC555
             if (_device != null)
             {
                 List<byte> _selectCommunication = new List<byte>();
-                _selectCommunication.Add((byte)0x55);
-                _selectCommunication.Add((byte)0x00);
-                byte[] _resultConnection = _device.CommunicateToDevice(
-                    _selectCommunication.ToArray(), 0, 6);
+                _selectCommunication.Add(0x55);
+                _selectCommunication.Add(0x00);
+                _device.CommunicateToDevice(_selectCommunication.ToArray(), 0, 6);
                 _device.Disconnect();
             }
         }
@@ -276,9 +274,9 @@ namespace RGBC555
             {
                 CubeSequences = new ObservableCollection<CubeSequence>();
                 List<FlashPage> _pages = (List<FlashPage>)e.Result;
-                int _numberOfSequenceds = _pages[0].PageData[0];
+                int _numberOfSequences = _pages[0].PageData[0];
 
-                for (int i = 0; i < _numberOfSequenceds; i++)
+                for (int i = 0; i < _numberOfSequences; i++)
                 {
                     int _seqBase = i * 8 + 1;
                     CubeSequences.Add(CubeSequence.CreateSequenceFromFlashPages(_pages, _seqBase));
@@ -319,11 +317,11 @@ namespace RGBC555
                        // The image count times 375 bytes gives the data length in bytes, which is
                        // then divided into 528-byte pages and rounded up. For example, 3 images
                        // make 1125 bytes, so 3 pages.
-                       int _totalTime = ((_pages[0].PageData[_firstFlashPageAddressRelative + 2] * 256) +
-                           _pages[0].PageData[_firstFlashPageAddressRelative + 3]) * 375;
+                       int _numberOfBytes = ((_pages[0].PageData[_firstFlashPageAddressRelative + 2] * 256) +
+                           _pages[0].PageData[_firstFlashPageAddressRelative + 3]) * CubeImage.Size;
                         //Anzahl der FlashPages für die letzte Sequenz vom ersten bis zum letzten Bild
-                        int _flashpagesFromLastSeq = _totalTime / 528;
-                        if (_totalTime % 528 != 0)
+                        int _flashpagesFromLastSeq = _numberOfBytes / FlashPage.Size;
+                        if (_numberOfBytes % FlashPage.Size != 0)
                             _flashpagesFromLastSeq++;
                         _numberOfFlashPages = _firstFlashPage + _flashpagesFromLastSeq;
                         for (_page = 0; _page < _numberOfFlashPages && _result != false; _page++)
