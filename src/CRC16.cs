@@ -72,9 +72,9 @@ namespace RGBC555
 		}
 		
 		public void Shift(byte[] values) {
-			for (int var = 0; var < values.Length; var++) {
+			for (int i = 0; i < values.Length; i++) {
 				
-				Shift(values[var]);
+				Shift(values[i]);
 			}
 		}
 		

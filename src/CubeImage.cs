@@ -954,8 +954,7 @@ namespace RGBC555
         // These two methods get used by the 45 degree rotate function 
         private static int GetNewX(int x, int y)
         {
-            int z = y;
-            switch (z)
+            switch (y)
             {
                 case 0:
                     if (x < 2)
@@ -988,8 +987,7 @@ namespace RGBC555
         /// </summary>
         private static int GetNewY(int x, int y)
         {
-            int z = x;
-            switch (z)
+            switch (x)
             {
                 case 0:
                     if (y < 2)

@@ -205,8 +205,8 @@ namespace RGBC555
                     bitmap.CopyPixels(new Int32Rect(x, y, 1, 1), pixels, stride, 0);
                     if (R == (pixels[2] / 4) && G == (pixels[1] / 4) && B == (pixels[0] / 4))
                     {
-                        MarkerLeft = x * 1.0 - 5;
-                        MarkerTop = y * 1.0 - 5;
+                        MarkerLeft = x - 5;
+                        MarkerTop = y - 5;
                         found = true;
                         break;
                     }
@@ -225,11 +225,11 @@ namespace RGBC555
             {
                 // 77 is the centre of the 154-pixel image. A point more than 76 pixels from the
                 // centre lies off the wheel, so the drag ends there and the last value is sent.
-                var valueA = (int)Mouse.GetPosition(CanvImage).X - 77;
-                var valueB = (int)Mouse.GetPosition(CanvImage).Y - 77;
-                var lauf = Math.Sqrt((valueA * valueA) + (valueB * valueB));
+                var offsetX = (int)Mouse.GetPosition(CanvImage).X - 77;
+                var offsetY = (int)Mouse.GetPosition(CanvImage).Y - 77;
+                var distanceFromCentre = Math.Sqrt((offsetX * offsetX) + (offsetY * offsetY));
 
-                if (lauf > 76)
+                if (distanceFromCentre > 76)
                 {
                     SetWhite();
                     isMouseDown = false;
